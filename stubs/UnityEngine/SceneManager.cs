@@ -66,7 +66,7 @@ namespace UnityEngine.SceneManagement
             Input.Hold(held);
             var live = objects.ToList();
             var behaviours = live.SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
-            foreach (var behaviour in behaviours.Where(b => !b.started && Active(b)))
+            foreach (var behaviour in behaviours.Where(b => !b.started && Active(b.gameObject)))
             {
                 behaviour.started = true;
                 (behaviour as NetworkBehaviour)?.OnStartLocalPlayer();
@@ -75,7 +75,7 @@ namespace UnityEngine.SceneManagement
             behaviours.ForEach(b => Send(b, "FixedUpdate"));
             Contacts(live);
             behaviours.ForEach(b => Send(b, "Update"));
-            behaviours.Where(Active).ToList().ForEach(b => b.RunCoroutines());
+            behaviours.Where(b => Active(b.gameObject)).ToList().ForEach(b => b.RunCoroutines());
             objects.Where(o => o.destroyAt <= Time.timeSinceLevelLoad).ToList().ForEach(Remove);
             inFrame = false;
             if (pending != null)
@@ -86,12 +86,12 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        static bool Active(MonoBehaviour behaviour) => behaviour.gameObject.inScene && behaviour.gameObject.activeSelf;
+        static bool Active(GameObject obj) => obj.inScene && obj.activeSelf;
 
         /// <summary>Calls the behaviour's method of that name, private or not, as the engine's messages do.</summary>
         internal static void Send(MonoBehaviour behaviour, string message, params object[] args)
         {
-            if (Active(behaviour))
+            if (Active(behaviour.gameObject))
             {
                 behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                     ?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, args, null);
@@ -123,7 +123,7 @@ namespace UnityEngine.SceneManagement
         /// </summary>
         static void Contacts(List<GameObject> live)
         {
-            var colliders = live.Where(o => o.inScene && o.activeSelf).Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToList();
+            var colliders = live.Where(Active).Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {

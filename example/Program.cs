@@ -41,10 +41,10 @@ while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 // Calls the public method of that name on the first behaviour that has it, as a wired button does.
 static bool Press(string button)
 {
-    var behaviour = SceneManager.sceneObjects.SelectMany(o => o.GetComponents<MonoBehaviour>())
-        .FirstOrDefault(b => b.GetType().GetMethod(button, Type.EmptyTypes) != null);
-    behaviour?.GetType().GetMethod(button, Type.EmptyTypes).Invoke(behaviour, null);
-    return behaviour != null;
+    var (behaviour, method) = SceneManager.sceneObjects.SelectMany(o => o.GetComponents<MonoBehaviour>())
+        .Select(b => (b, b.GetType().GetMethod(button, Type.EmptyTypes))).FirstOrDefault(p => p.Item2 != null);
+    method?.Invoke(behaviour, null);
+    return method != null;
 }
 
 static void Show()

@@ -1,6 +1,7 @@
 // The scenes that the engine would load, built in code; art and sound are blank placeholders
 // (a SpriteRenderer with only its colour, AudioClips with only a name).
 using UnityEngine;
+using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -95,7 +96,7 @@ public static class Scenes
 
     static void BatScene()
     {
-        Network.isServer = true;
+        NetworkServer.active = true;
         var bat = Place("bat", "Player");
         Box(bat, false);
         var behaviour = bat.AddComponent<BatBehaviour>();

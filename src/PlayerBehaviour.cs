@@ -17,7 +17,7 @@ public class PlayerBehaviour : NetworkBehaviour {
     public override void OnStartLocalPlayer()
     {
         //ホストの場合
-        if (Network.isServer)
+        if (isServer)
         {
             //バット取得
             bat = GameObject.Find("bat");

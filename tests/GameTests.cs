@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -359,7 +360,7 @@ public class GameTests
     public void AsANetworkClientTheBatKeepsItsColour()
     {
         Load("BatScene");
-        Network.isServer = false;
+        NetworkServer.active = false;
         var sprite = Find("bat").GetComponent<SpriteRenderer>();
         var colour = sprite.color;
         Run(1);

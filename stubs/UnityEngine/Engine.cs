@@ -53,12 +53,6 @@ namespace UnityEngine
         public static void Quit() => quitRequested = true;
     }
 
-    /// <summary>Set by the host: whether this process is the network host.</summary>
-    public static class Network
-    {
-        public static bool isServer;
-    }
-
     public class SpriteRenderer : Component
     {
         public Color color = new Color(1, 1, 1, 1);
@@ -116,8 +110,16 @@ namespace UnityEngine.UI
 namespace UnityEngine.Networking
 {
     /// <summary>This one process is the local player: OnStartLocalPlayer runs just before Start.</summary>
+    /// <summary>Set by the host: whether this process runs the server, as a host does.</summary>
+    public static class NetworkServer
+    {
+        public static bool active;
+    }
+
     public class NetworkBehaviour : MonoBehaviour
     {
+        public bool isServer => NetworkServer.active;
+
         public virtual void OnStartLocalPlayer()
         {
         }

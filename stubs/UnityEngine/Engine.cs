@@ -109,13 +109,13 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.Networking
 {
-    /// <summary>This one process is the local player: OnStartLocalPlayer runs just before Start.</summary>
     /// <summary>Set by the host: whether this process runs the server, as a host does.</summary>
     public static class NetworkServer
     {
         public static bool active;
     }
 
+    /// <summary>This one process is the local player: OnStartLocalPlayer runs just before Start.</summary>
     public class NetworkBehaviour : MonoBehaviour
     {
         public bool isServer => NetworkServer.active;

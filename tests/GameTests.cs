@@ -8,7 +8,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The game's jobs, played through the example's scenes: keys held, frames run, state read.</summary>
+/// <summary>The game's features, played through the example's scenes: keys held, frames run, state read.</summary>
 public class GameTests
 {
     static readonly Vector3 Origin = new Vector3(0, 0);
